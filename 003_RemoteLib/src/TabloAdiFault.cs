@@ -1,0 +1,41 @@
+using System.Runtime.Serialization;
+
+namespace RemoteLib
+{
+    /// <summary>
+    /// WCF serializes only the members marked DataMember into the fault detail sent to the client.
+    /// </summary>
+    [DataContract]
+    public class TabloAdiFault
+    {
+        private string _faultCode;
+        private string _Message;
+        private string _Reason;
+
+        [DataMember]
+        public string FaultCode
+        {
+            get { return _faultCode; }
+            set { _faultCode = value; }
+        }
+        [DataMember]
+        public string Message
+        {
+            get { return _Message; }
+            set { _Message = value; }
+        }
+        [DataMember]
+        public string Reason
+        {
+            get { return _Reason; }
+            set { _Reason = value; }
+        }
+        /// <summary>
+        /// Argument order is code, message, reason.
+        /// </summary>
+        public TabloAdiFault(string faultCode, string message, string reason)
+        {
+            Reason = reason; Message = message; FaultCode = faultCode;
+        }
+    }
+}
