@@ -5,8 +5,13 @@ using System.ServiceModel;
 
 namespace RemoteLib
 {
-    public class NorthManager : INorthwind
+    public class NorthManager : MarshalByRefObject, INorthwind, BrokerInterface.IUserManager
     {
+        public DataSet listUserDetails()
+        {
+            return GetCustomers();
+        }
+
         public DataSet GetCustomers()
         {
             DataSet ds = null;
