@@ -1,0 +1,1 @@
+<%@ Application Inherits="ServerApp.Global, ServerApp" Language="C#" %>
