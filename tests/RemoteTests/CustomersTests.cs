@@ -28,7 +28,8 @@ namespace RemoteTests
             Directory.CreateDirectory(Path.GetDirectoryName(CustomersFile));
             WriteCustomers();
             process = Start("dotnet", "\"" + Path.Combine(Root, "stubs/SqlServer/bin/SqlServer.dll") + "\" \"" + Path.GetDirectoryName(CustomersFile) + "\"");
-            process.StandardOutput.ReadLine();
+            if (process.StandardOutput.ReadLine() == null)
+                throw new InvalidOperationException("The SQL Server stand-in did not start.");
         }
 
         public void WriteCustomers()
