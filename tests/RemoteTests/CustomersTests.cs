@@ -96,7 +96,11 @@ namespace RemoteTests
             {
                 server.StandardOutput.ReadLine();
                 MainScreen screen = new MainScreen();
+                // A failure opens a modal message box inside Show: close it so the test fails, not hangs.
+                var timer = new Timer { Interval = 20000, Enabled = true };
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form != screen).ToList().ForEach(form => form.Close());
                 screen.Show();
+                timer.Dispose();
 
                 var grid = (DataGrid)typeof(MainScreen).GetField("UserGriD", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
                 var table = Assert.IsType<DataTable>(grid.DataSource);
