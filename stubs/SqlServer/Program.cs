@@ -37,7 +37,6 @@ void Serve(TcpClient client)
             }
         }
     }
-    catch (EndOfStreamException) { }
     catch (IOException) { }
 }
 
