@@ -18,7 +18,7 @@ namespace RemoteLib
             SqlConnection baglanti = null;
             try
             {
-                baglanti = new SqlConnection("data source=.;database=AdventureWorks;integrated security=SSPI");
+                baglanti = new SqlConnection("data source=.;database=Northwind;integrated security=SSPI");
                 SqlDataAdapter da = new SqlDataAdapter("Select CustomerID,CompanyName,ContactName,ContactTitle From Customers", baglanti);
                 ds = new DataSet("CustomersSet");
                 // Fill opens the closed connection itself and returns it to closed afterwards,

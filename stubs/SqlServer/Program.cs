@@ -1,8 +1,9 @@
 // Stand-in for SQL Server, which can't be had here: a small TDS server on 127.0.0.1:1433 for
 // RemoteLib.NorthManager. It answers PRELOGIN (no encryption) and LOGIN7 (the Kerberos blob is
-// not checked), and a batch "Select col,... From Table" with those columns of Table.tsv in the
-// folder named on the command line (tab-separated, a header line, an empty field is NULL).
-// A table with no file gives error 208 "Invalid object name", as SQL Server does.
+// not checked), and a batch "Select col,... From Table" with those columns of Database/Table.tsv in
+// the folder named on the command line (tab-separated, a header line, an empty field is NULL).
+// As SQL Server does, a login to a database with no folder gives error 4060, and a table with no
+// file gives error 208 "Invalid object name".
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -21,6 +22,7 @@ while (true)
 void Serve(TcpClient client)
 {
     using NetworkStream stream = client.GetStream();
+    string database = "";
     try
     {
         while (true)
@@ -29,11 +31,21 @@ void Serve(TcpClient client)
             if (type == 0x12)
                 Send(stream, [0x00, 0x00, 0x0B, 0x00, 0x06, 0x01, 0x00, 0x11, 0x00, 0x01, 0xFF, 16, 0, 0, 0, 0, 0, 0x02]);
             else if (type == 0x10)
-                Send(stream, Tokens(w => { LoginAck(w); Done(w, 0, 0); }));
+            {
+                // LOGIN7: the database name's offset and length in characters are at bytes 68 and 70.
+                database = Encoding.Unicode.GetString(payload, BitConverter.ToUInt16(payload, 68), BitConverter.ToUInt16(payload, 70) * 2);
+                if (Directory.Exists(Path.Combine(folder, database)))
+                    Send(stream, Tokens(w => { LoginAck(w); Done(w, 0, 0); }));
+                else
+                {
+                    Send(stream, Tokens(w => Error(w, 4060, $"Cannot open database \"{database}\" requested by the login. The login failed.")));
+                    return;
+                }
+            }
             else if (type == 0x01)
             {
                 int headers = BitConverter.ToInt32(payload);
-                Send(stream, Tokens(w => Query(w, Encoding.Unicode.GetString(payload, headers, payload.Length - headers))));
+                Send(stream, Tokens(w => Query(w, Path.Combine(folder, database), Encoding.Unicode.GetString(payload, headers, payload.Length - headers))));
             }
         }
     }
@@ -74,10 +86,10 @@ byte[] Tokens(Action<BinaryWriter> write)
     return memory.ToArray();
 }
 
-void Query(BinaryWriter w, string sql)
+void Query(BinaryWriter w, string tables, string sql)
 {
     Match select = Regex.Match(sql, @"^\s*select\s+(.+?)\s+from\s+(\w+)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-    string table = select.Groups[2].Value, file = Path.Combine(folder, table + ".tsv");
+    string table = select.Groups[2].Value, file = Path.Combine(tables, table + ".tsv");
     if (!select.Success)
         Error(w, 102, $"Incorrect syntax near '{sql.Trim()}'.");
     else if (!File.Exists(file))

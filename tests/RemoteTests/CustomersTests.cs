@@ -14,20 +14,20 @@ using Xunit;
 namespace RemoteTests
 {
     /// <summary>
-    /// Runs the SQL Server stand-in (stubs/SqlServer) on this test's own Customers table.
+    /// Runs the SQL Server stand-in (stubs/SqlServer) on this test's own Northwind Customers table.
     /// Needs the Kerberos realm of stubs/SqlServer/realm.sh (KRB5_CONFIG), and for ClientAPP a display.
     /// </summary>
     public class SqlServerStandIn : IDisposable
     {
         public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../.."));
-        public readonly string CustomersFile = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid(), "Customers.tsv");
+        public readonly string CustomersFile = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid(), "Northwind", "Customers.tsv");
         private readonly Process process;
 
         public SqlServerStandIn()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(CustomersFile));
             WriteCustomers();
-            process = Start("dotnet", "\"" + Path.Combine(Root, "stubs/SqlServer/bin/SqlServer.dll") + "\" \"" + Path.GetDirectoryName(CustomersFile) + "\"");
+            process = Start("dotnet", "\"" + Path.Combine(Root, "stubs/SqlServer/bin/SqlServer.dll") + "\" \"" + Path.GetDirectoryName(Path.GetDirectoryName(CustomersFile)) + "\"");
             if (process.StandardOutput.ReadLine() == null)
                 throw new InvalidOperationException("The SQL Server stand-in did not start.");
         }
