@@ -22,7 +22,7 @@ while (true)
 void Serve(TcpClient client)
 {
     using NetworkStream stream = client.GetStream();
-    string database = "";
+    string tables = folder;
     try
     {
         while (true)
@@ -33,8 +33,9 @@ void Serve(TcpClient client)
             else if (type == 0x10)
             {
                 // LOGIN7: the database name's offset and length in characters are at bytes 68 and 70.
-                database = Encoding.Unicode.GetString(payload, BitConverter.ToUInt16(payload, 68), BitConverter.ToUInt16(payload, 70) * 2);
-                if (Directory.Exists(Path.Combine(folder, database)))
+                string database = Encoding.Unicode.GetString(payload, BitConverter.ToUInt16(payload, 68), BitConverter.ToUInt16(payload, 70) * 2);
+                tables = Path.Combine(folder, database);
+                if (Directory.Exists(tables))
                     Send(stream, Tokens(w => { LoginAck(w); Done(w, 0, 0); }));
                 else
                 {
@@ -45,7 +46,7 @@ void Serve(TcpClient client)
             else if (type == 0x01)
             {
                 int headers = BitConverter.ToInt32(payload);
-                Send(stream, Tokens(w => Query(w, Path.Combine(folder, database), Encoding.Unicode.GetString(payload, headers, payload.Length - headers))));
+                Send(stream, Tokens(w => Query(w, tables, Encoding.Unicode.GetString(payload, headers, payload.Length - headers))));
             }
         }
     }
