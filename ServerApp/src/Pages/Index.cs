@@ -156,14 +156,14 @@ namespace ServerApp.Pages
 
             public DateTime OrderDate { get; set; }
 
-            private int _frieght;
+            private int _freight;
 
             public int Freight
             {
-                get => _frieght;
+                get => _freight;
                 set
                 {
-                    _frieght = value;
+                    _freight = value;
                     // Raised on every set, even when the value is unchanged.
                     OnPropertyChanged("Freight");
                 }
