@@ -14,7 +14,7 @@ namespace ClientAPP
 	/// </summary>
 	public class MainScreen : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.DataGrid UserGriD;
+		private System.Windows.Forms.DataGrid UserGrid;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -51,29 +51,29 @@ namespace ClientAPP
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.UserGriD = new System.Windows.Forms.DataGrid();
-			((System.ComponentModel.ISupportInitialize)(this.UserGriD)).BeginInit();
+			this.UserGrid = new System.Windows.Forms.DataGrid();
+			((System.ComponentModel.ISupportInitialize)(this.UserGrid)).BeginInit();
 			this.SuspendLayout();
 			// 
-			// UserGriD
+			// UserGrid
 			// 
-			this.UserGriD.DataMember = "";
-			this.UserGriD.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.UserGriD.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-			this.UserGriD.Location = new System.Drawing.Point(0, 0);
-			this.UserGriD.Name = "UserGriD";
-			this.UserGriD.Size = new System.Drawing.Size(292, 266);
-			this.UserGriD.TabIndex = 0;
+			this.UserGrid.DataMember = "";
+			this.UserGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.UserGrid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
+			this.UserGrid.Location = new System.Drawing.Point(0, 0);
+			this.UserGrid.Name = "UserGrid";
+			this.UserGrid.Size = new System.Drawing.Size(292, 266);
+			this.UserGrid.TabIndex = 0;
 			// 
 			// MainScreen
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(292, 266);
-			this.Controls.Add(this.UserGriD);
+			this.Controls.Add(this.UserGrid);
 			this.Name = "MainScreen";
 			this.Text = "ClientAPP";
 			this.Load += new System.EventHandler(this.MainScreen_Load);
-			((System.ComponentModel.ISupportInitialize)(this.UserGriD)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.UserGrid)).EndInit();
 			this.ResumeLayout(false);
 
 		}
@@ -109,7 +109,7 @@ namespace ClientAPP
 				dset=broker_obj.listUserDetails(); 
 				
 				//Binding the result to a DataGrid
-				this.UserGriD.DataSource=dset.Tables[0];
+				this.UserGrid.DataSource=dset.Tables[0];
 				
 			}
 			catch(Exception ex)

@@ -102,7 +102,7 @@ namespace RemoteTests
                 screen.Show();
                 timer.Dispose();
 
-                var grid = (DataGrid)typeof(MainScreen).GetField("UserGriD", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+                var grid = (DataGrid)typeof(MainScreen).GetField("UserGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
                 var table = Assert.IsType<DataTable>(grid.DataSource);
                 Assert.Equal(new[] { "ALFKI", "BOLID" }, table.Rows.Cast<DataRow>().Select(row => row["CustomerID"]));
                 screen.Close();
