@@ -9,8 +9,8 @@ namespace RemoteLib
     public class TabloAdiFault
     {
         private string _faultCode;
-        private string _Message;
-        private string _Reason;
+        private string _message;
+        private string _reason;
 
         [DataMember]
         public string FaultCode
@@ -21,14 +21,14 @@ namespace RemoteLib
         [DataMember]
         public string Message
         {
-            get { return _Message; }
-            set { _Message = value; }
+            get { return _message; }
+            set { _message = value; }
         }
         [DataMember]
         public string Reason
         {
-            get { return _Reason; }
-            set { _Reason = value; }
+            get { return _reason; }
+            set { _reason = value; }
         }
         /// <summary>
         /// Argument order is code, message, reason.
